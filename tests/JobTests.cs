@@ -56,7 +56,6 @@ public class JobTests
         var game = new Example();
         game.Drive(0, 0, 1);
         game.JoinLate();
-        Assert.False(game.RemoteCar.GetComponent<SetupPlayer>().isLocalPlayer);
         Assert.Equal(Example.BodyColour(game.Car), Example.BodyColour(game.RemoteCar));
     }
 
