@@ -8,14 +8,14 @@ using UnityEngine.Networking;
 public class SetupPlayer : NetworkBehaviour
 {
 
-    [SyncVar]               // Shares variables across the entire network
+    [SyncVar(hook = "OnCarColor")]  // Shares variables across the entire network; OnCarColor runs on clients when it changes
     private Color CarColor;  // this stores the color of our car
 
     private Color TempColor; // we need this since we first need to go through the server to check if its correct, and since i.e. two players can be same color for a brief moment before the serve checks it nad changes it, we need a temporary storage for the color
 
     /// <summary>
-    /// Remote cars take CarColor as it was synced when they spawned; later changes to it are not
-    /// reapplied by this script.
+    /// Remote cars take CarColor as it was synced when they spawned; later changes reach them
+    /// through OnCarColor.
     /// </summary>
     private void Start()                            // networking will only run the server or client version depending on what the computer is , so if the player is the server, we are operating off a server, if not, off client
     {
@@ -38,6 +38,12 @@ public class SetupPlayer : NetworkBehaviour
     {
         // Setting the SyncVar on the server is what sends the colour to clients; the server also
         // paints its own copy.
+        CarColor = InColor;
+        GetComponent<CarControlls>().SetColor(InColor);
+    }
+
+    void OnCarColor(Color InColor)                  // the hook stores the new color itself and paints this copy of the car
+    {
         CarColor = InColor;
         GetComponent<CarControlls>().SetColor(InColor);
     }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine, which can't run here: only the types and members that src/ uses, and the
 // engine's own part that runs them (Awake on AddComponent or activation; each fixed step: Start once, FixedUpdate,
-// then moving each Rigidbody by its velocity). No gravity, drag or collisions.
+// the server sending changed SyncVars, then moving each Rigidbody by its velocity). No gravity, drag or collisions.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -192,6 +192,7 @@ namespace UnityEngine
             foreach (var b in behaviours)
                 if (!b.started) { b.started = true; Call(b, "Start"); }
             foreach (var b in behaviours) Call(b, "FixedUpdate");
+            foreach (var b in behaviours.OfType<Networking.NetworkBehaviour>()) b.SendSyncVars();
             foreach (var rb in live.OfType<Rigidbody>())
             {
                 rb.transform.position += rb.velocity * Time.deltaTime;

@@ -57,6 +57,10 @@ public class JobTests
         game.Drive(0, 0, 1);
         game.JoinLate();
         Assert.Equal(Example.BodyColour(game.Car), Example.BodyColour(game.RemoteCar));
+
+        game = new Example();
+        game.JoinLate();        // the copy spawns before the player has sent its colour
+        Assert.Equal(Example.BodyColour(game.Car), Example.BodyColour(game.RemoteCar));
     }
 
     static float Turn(float speed, float horizontal)
