@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // One class, so that the tests run one at a time: the camera's target and the input axes are static.
-public class JobTests
+public class Tests
 {
     static readonly Color White = new Color(1, 1, 1);
 
